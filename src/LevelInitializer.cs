@@ -227,6 +227,12 @@ public class LevelInitializer : MonoBehaviour
     }
     void LoadNextLevel(int index)
     {
+        // After the last level the main menu shows.
+        if (index + 1 >= LevelsManager.levelsManager.levels.Length)
+        {
+            PT.UI.MainMenu.instance.ShowMainMenuButtons();
+            return;
+        }
 		LevelsManager.LevelLoad_WithTween(LevelsManager.levelsManager.levels[index + 1]);
     }
 	
@@ -252,6 +258,8 @@ public class LevelInitializer : MonoBehaviour
                     case "51": PT.UI.TextMessages.instance.textCase = TextContainer.level51start; break;
 
                     case "61": PT.UI.TextMessages.instance.textCase = TextContainer.level61start; break;
+
+                    case "63": PT.UI.TextMessages.instance.textCase = TextContainer.level63start; break;
                     default: break;
                 }
                 PT.UI.TextMessages.instance.onComplete = StartingTimer;

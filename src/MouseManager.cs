@@ -107,9 +107,9 @@ public class MouseManager : MonoBehaviour
 		TileDragMechanics.instance.mouseX = intX;
 		TileDragMechanics.instance.mouseY = intY;     
 		
-		// Input is only taken while playing or during the countdown; any other state drops a press
-		// in progress.
-		if (LevelInitializer.gameState != LevelInitializer.GameState.Played && LevelInitializer.gameState != LevelInitializer.GameState.StartingTimer)  
+		// Input is only taken while playing, during the countdown or in hint mode; any other state
+		// drops a press in progress.
+		if (LevelInitializer.gameState != LevelInitializer.GameState.Played && LevelInitializer.gameState != LevelInitializer.GameState.StartingTimer && LevelInitializer.gameState != LevelInitializer.GameState.HintMode)  
 		{
 			state = State.Idle;
 			return;

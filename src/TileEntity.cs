@@ -240,8 +240,23 @@ public class TileEntity : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Shows each tag object only when its flag is set; tags not assigned are left out.
+	/// </summary>
 	public void GraphicUpdate()
 	{
+		ShowTag(rotatingTag, RotatingTile);
+		ShowTag(movementTag, MovementTile);
+		ShowTag(startTag, StartTile);
+		ShowTag(finishTag, FinishTile);
+		ShowTag(objective1Tag, Objective1Tile);
+		ShowTag(tunnel, isTunnel);
+	}
+
+	private static void ShowTag(GameObject tag, bool flag)
+	{
+		if (tag != null)
+			tag.SetActive(flag);
 	}
 
 	public void SaveToTempList()

@@ -1,0 +1,16 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds the background plate, which LevelInitializer moves for width-5 levels.
+/// </summary>
+public class BackgroundPos : MonoBehaviour
+{
+	public static BackgroundPos instace;
+
+	public GameObject plate;
+
+	void Awake()
+	{
+		instace = this;
+	}
+}

@@ -1,0 +1,52 @@
+using UnityEngine;
+
+/// <summary>
+/// The train's sounds through the AudioSource on this object: the running train (Enable1), the
+/// fast train (Enable2), and the defeat and victory effects.
+/// </summary>
+public class TrainSound : MonoBehaviour
+{
+	public static TrainSound instance;
+
+	public AudioClip trainClip, fastClip, defeatClip, victoryClip;
+
+	private AudioSource source;
+
+	void Awake()
+	{
+		instance = this;
+		source = GetComponent<AudioSource>();
+	}
+
+	public void Enable1()
+	{
+		Play(trainClip);
+	}
+
+	public void Enable2()
+	{
+		Play(fastClip);
+	}
+
+	public void Disable()
+	{
+		source.Stop();
+	}
+
+	public void DefeatOn()
+	{
+		source.PlayOneShot(defeatClip);
+	}
+
+	public void VictoryOn()
+	{
+		source.PlayOneShot(victoryClip);
+	}
+
+	void Play(AudioClip clip)
+	{
+		source.clip = clip;
+		source.loop = true;
+		source.Play();
+	}
+}
