@@ -25,7 +25,7 @@ public static class Host
 
 	/// <summary>
 	/// Builds the scene list in build order: "Start", the levels "1" to "N" from the level texts,
-	/// "UIScene" and "UIScene_Blackout"; then loads "Start" and runs its first frame.
+	/// "UIScene" and "UIScene_Blackout"; then loads "Start".
 	/// </summary>
 	public static void Start(params string[] levels)
 	{
@@ -40,6 +40,8 @@ public static class Host
 		Engine.scenes.Add(Scene("UIScene", BuildUI));
 		Engine.scenes.Add(Scene("UIScene_Blackout", BuildBlackout));
 		Application.LoadLevel("Start");
+		// The load, then the scene's first frame, which shows the menu.
+		Step();
 		Step();
 	}
 
@@ -131,8 +133,9 @@ public static class Host
 	public static void Step()
 	{
 		Engine.Step(Frame);
+		if (output == null) return;
 		string screen = Screen();
-		if (output == null || screen == lastScreen) return;
+		if (screen == lastScreen) return;
 		lastScreen = screen;
 		output.WriteLine("-- " + Time.time.ToString("0.00", CultureInfo.InvariantCulture) + " s");
 		output.Write(screen);
