@@ -51,10 +51,9 @@ public class RuleTests
 	[Fact]
 	public void TheWayNeedsFacingJointsAnObjectiveOnItAndAnEndAndFollowsTunnels()
 	{
-		Levels.Play("size 5 3\ntime 30\ntrain 0 0 L\ntunnel 1 0 1 L\ntunnel 3 0 1 R\n. I0 . L1 L2\n. I0O . L0 L3\nI1S I1 . I1 I1F");
+		Levels.Play("size 5 3\ntime 30\ntrain 0 0 L\ntunnel 1 0 1 L\ntunnel 3 0 1 R\n. I0 . L1 L2\n. I0 . L0 L3\nI1S I1O . I1 I1F");
 		TileEntity[,] web = LevelInitializer.tileWeb;
-		Assert.False(TrainLogic.isWayBuilded(web[0, 0], J.L, 0, 0, 1, 0));
-		LevelInitializer.levelInitializer.ObjectiveOne = LevelInitializer.ObjectiveState.Complete;
+		Assert.False(TrainLogic.isWayBuilded(web[3, 0], J.L, 3, 0, 4, 0));
 		Assert.True(TrainLogic.isWayBuilded(web[0, 0], J.L, 0, 0, 1, 0));
 		web[4, 0].Rotation = TileEntity.TileRotation.Rotation_0;
 		Assert.False(TrainLogic.isWayBuilded(web[0, 0], J.L, 0, 0, 1, 0));
