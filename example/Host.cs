@@ -40,8 +40,8 @@ public static class Host
 		Engine.scenes.Add(Scene("UIScene", BuildUI));
 		Engine.scenes.Add(Scene("UIScene_Blackout", BuildBlackout));
 		Application.LoadLevel("Start");
-		// The load, then the scene's first frame, which shows the menu.
-		Step();
+		// The load, unprinted, then the scene's first frame, which shows the menu.
+		Engine.Step(Frame);
 		Step();
 	}
 
