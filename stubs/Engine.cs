@@ -12,11 +12,11 @@ namespace UnityEngine
 	{
 		/// <summary>The scenes in build order: a name and the code that builds it.</summary>
 		public static List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
-		public static int frame;
 		internal static List<GameObject> objects = new List<GameObject>();
 		internal static List<Component> components = new List<Component>();
 		internal static string pendingLevel;
 		static List<Routine> routines = new List<Routine>();
+		static int frame;
 
 		class Routine
 		{
@@ -48,12 +48,9 @@ namespace UnityEngine
 			Time.time += deltaTime;
 			foreach (Component component in components.ToArray())
 			{
-				if (!Runs(component)) continue;
-				if (!component.started)
-				{
-					component.started = true;
-					Send(component, "Start");
-				}
+				if (component.started || !Runs(component)) continue;
+				component.started = true;
+				Send(component, "Start");
 			}
 			foreach (Component component in components.ToArray())
 				if (component.started && Runs(component)) Send(component, "Update");
@@ -116,8 +113,6 @@ namespace UnityEngine
 			if (gameObject == null) return;
 			gameObject.destroyed = true;
 			objects.Remove(gameObject);
-			foreach (GameObject child in objects.Where(o => o.transform.parent == gameObject.transform).ToArray())
-				Destroy(child);
 		}
 
 		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator body)
