@@ -223,7 +223,7 @@ public class LevelInitializer : MonoBehaviour
     }
     void Gameover()                        
     {
-        LevelsManager.LevelLoad_WithTween(Application.loadedLevel.ToString());    
+        LevelsManager.LevelLoad_WithTween(Application.loadedLevelName);    
     }
     void LoadNextLevel(int index)
     {

@@ -48,7 +48,7 @@ public class MouseManager : MonoBehaviour
         // applied.
         iTween.RotateFrom(tile.gameObject, iTween.Hash("rotation", Vector3.back*((int)newRot*90-90),
 																"time", time*2,
-																"easytype", iTween.EaseType.easeInOutExpo));
+																"easetype", iTween.EaseType.easeInOutExpo));
 	    iTween.MoveTo(tile.gameObject, iTween.Hash(
                                                             "position", pos,
                                                             "time", time,

@@ -197,6 +197,8 @@ public class TileEntity : MonoBehaviour
 
 	public static void SaveParamsToTempList()
 	{
+		if (LevelInitializer.levelInitializer.AltWebParams != null)
+			LevelInitializer.levelInitializer.AltWebParams.Clear();
 		for (int i = 0; i < LevelInitializer.levelInitializer.AltWeb.Count; i++)
 		{
 			var tile = LevelInitializer.levelInitializer.AltWeb[i];

@@ -65,7 +65,6 @@ namespace UnityEngine
 			pendingLevel = null;
 			foreach (GameObject gameObject in objects.ToArray())
 				if (!Kept(gameObject)) Destroy(gameObject);
-			Application.loadedLevel = scenes.FindIndex(s => s.Key == name);
 			Application.loadedLevelName = name;
 			Build(name);
 		}

@@ -167,7 +167,6 @@ namespace UnityEngine
 		/// <summary>False runs the scripts as the editor does: only [ExecuteInEditMode] ones get messages.</summary>
 		public static bool isPlaying = true;
 		public static string loadedLevelName;
-		public static int loadedLevel;
 		public static string persistentDataPath = Path.Combine(Path.GetTempPath(), "persistent");
 		public static SystemLanguage systemLanguage =
 			(Environment.GetEnvironmentVariable("LANG") ?? "").StartsWith("ru") ? SystemLanguage.Russian : SystemLanguage.English;

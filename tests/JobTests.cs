@@ -141,7 +141,11 @@ public class JobTests
 	[Fact]
 	public void TheTrainMeetingNoRailLosesAndATapRestarts()
 	{
-		Levels.Play("size 2 1\ntime 0\ntrain 0 0 L\nspeed 4 4\nI1S I0");
+		Levels.Start("size 2 1\ntime 0\ntrain 0 0 L\nspeed 4 4\nI1S I0");
+		// The restart goes by the scene's name, not by its build index, which is 2 here.
+		Engine.scenes.Reverse();
+		Host.Button("NewGame");
+		Host.Wait(1);
 		Assert.Equal(LevelInitializer.GameState.GameOver, State);
 		Assert.Contains("Defeat! ", Host.Screen());
 		Host.Tap(9, 9);
@@ -272,6 +276,12 @@ public class JobTests
 			Host.Step();
 			Assert.Equal(new Vector3(1, 1, 0).ToString(), tile.transform.position.ToString());
 			Assert.Equal(4, LevelInitializer.levelInitializer.AltWeb.Count);
+			// A second save replaces the first.
+			tile.transform.position = new Vector3(2, 2, 0);
+			Host.Step();
+			TileEntity.SaveParamsToTempList();
+			tile.transform.position = new Vector3(1, 1, 0);
+			Host.Step();
 			TileEntity.SaveParamsToTempList();
 			tile.transform.position = new Vector3(2, 2, 0);
 			tile.Rotation = TileEntity.TileRotation.Rotation_180;
