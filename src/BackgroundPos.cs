@@ -5,12 +5,12 @@ using UnityEngine;
 /// </summary>
 public class BackgroundPos : MonoBehaviour
 {
-	public static BackgroundPos instace;
+	public static BackgroundPos instance;
 
 	public GameObject plate;
 
 	void Awake()
 	{
-		instace = this;
+		instance = this;
 	}
 }

@@ -130,7 +130,7 @@ public class LevelInitializer : MonoBehaviour
         
 	}  
     /// <summary>
-    /// Waits one frame so that BackgroundPos.instace has been assigned before it is used. Only
+    /// Waits one frame so that BackgroundPos.instance has been assigned before it is used. Only
     /// width 5 moves and rescales the plate.
     /// </summary>
     IEnumerator backgroundFacePos()              
@@ -140,12 +140,12 @@ public class LevelInitializer : MonoBehaviour
             
             if (widht == 5)                      
             {
-                Vector3 vec = BackgroundPos.instace.plate.transform.position;
+                Vector3 vec = BackgroundPos.instance.plate.transform.position;
                 vec.x = 2.0f;
                 vec.y = 2.0f;
-                BackgroundPos.instace.plate.transform.position = vec;
+                BackgroundPos.instance.plate.transform.position = vec;
 
-                BackgroundPos.instace.plate.transform.localScale = new Vector3(1f, 1f, 0.51f);
+                BackgroundPos.instance.plate.transform.localScale = new Vector3(1f, 1f, 0.51f);
             }    
         }
     }

@@ -259,7 +259,7 @@ public class JobTests
 		Assert.True(LevelInitializer.tileWeb[0, 0].startTag.activeSelf);
 		Assert.False(LevelInitializer.tileWeb[0, 0].tunnel.activeSelf);
 		Assert.Equal(new Vector3(2, 0, -10).ToString(), Camera.main.transform.position.ToString());
-		Assert.Equal(new Vector3(2, 2, 0).ToString(), BackgroundPos.instace.plate.transform.position.ToString());
+		Assert.Equal(new Vector3(2, 2, 0).ToString(), BackgroundPos.instance.plate.transform.position.ToString());
 	}
 
 	[Fact]
