@@ -133,9 +133,9 @@ public class MouseManager : MonoBehaviour
                             {
                                 // Unless the level allows it, tiles under the train cannot be
                                 // picked up.
-                                for (int i = 0; i < TrainLogic.oquppiedPositions.Count; i++)     
+                                for (int i = 0; i < TrainLogic.occupiedPositions.Count; i++)     
                                 {
-                                    if (TrainLogic.oquppiedPositions[i].x == intX && TrainLogic.oquppiedPositions[i].y == intY) return;
+                                    if (TrainLogic.occupiedPositions[i].x == intX && TrainLogic.occupiedPositions[i].y == intY) return;
                                 }
                             }
 

@@ -14,7 +14,7 @@ public class TrainLogic : MonoBehaviour
 	/// <summary>
 	/// The cells under the train, which MouseManager refuses to pick up.
 	/// </summary>
-	public static List<Position> oquppiedPositions = new List<Position>();
+	public static List<Position> occupiedPositions = new List<Position>();
 
 	public int x, y;
 	public int nextX, nextY;
@@ -24,7 +24,7 @@ public class TrainLogic : MonoBehaviour
 	void Awake()
 	{
 		trainLogic = this;
-		oquppiedPositions = new List<Position>();
+		occupiedPositions = new List<Position>();
 	}
 
 	void Update()
@@ -33,8 +33,8 @@ public class TrainLogic : MonoBehaviour
 		y = Train.train.y;
 		joint = Train.train.joint;
 		currentTile = LevelInitializer.tileWeb[x, y];
-		oquppiedPositions.Clear();
-		oquppiedPositions.Add(new Position(x, y));
+		occupiedPositions.Clear();
+		occupiedPositions.Add(new Position(x, y));
 		if (currentTile != null)
 			GetExit(currentTile, joint, out nextX, out nextY);
 	}
