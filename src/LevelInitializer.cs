@@ -180,7 +180,7 @@ public class LevelInitializer : MonoBehaviour
                 if (Timer.timer.HasFinish())        
                 {
                     ChangeLevelState(GameState.Played);
-                    TrainSound.instance.Enable1();
+                    TrainSound.instance.EnableRunning();
                 }
 			}
             // Everything below is the one-time entry action for the new state.
@@ -206,7 +206,7 @@ public class LevelInitializer : MonoBehaviour
 					StartCoroutine(FinishedState());
 					break;	
 				case GameState.LevelBuilded:
-					TrainSound.instance.Enable2();
+					TrainSound.instance.EnableFast();
 					break;
 				
 				

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The train's sounds through the AudioSource on this object: the running train (Enable1), the
-/// fast train (Enable2), and the defeat and victory effects.
+/// The train's sounds through the AudioSource on this object: the running train (EnableRunning),
+/// the fast train (EnableFast), and the defeat and victory effects.
 /// </summary>
 public class TrainSound : MonoBehaviour
 {
@@ -18,12 +18,12 @@ public class TrainSound : MonoBehaviour
 		source = GetComponent<AudioSource>();
 	}
 
-	public void Enable1()
+	public void EnableRunning()
 	{
 		Play(trainClip);
 	}
 
-	public void Enable2()
+	public void EnableFast()
 	{
 		Play(fastClip);
 	}
