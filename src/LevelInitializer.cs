@@ -100,7 +100,7 @@ public class LevelInitializer : MonoBehaviour
     public static int totalScoreCount()
     {
        if(ClickCounter.ClicksCountIntReturn() <= levelInitializer.BestScore) return 3;
-       if (ClickCounter.ClicksCountIntReturn() <= Mathf.RoundToInt((float)levelInitializer.BestScore * 1.75f)) return 2;
+       if (ClickCounter.ClicksCountIntReturn() <= Mathf.RoundToInt(levelInitializer.BestScore * 1.75f)) return 2;
        return 1;       
     }
 	

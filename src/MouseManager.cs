@@ -126,7 +126,7 @@ public class MouseManager : MonoBehaviour
 
 						if(intX >= 0 && intX < LevelInitializer.tileWeb.GetLength(0) && intY >= 0 && intY < LevelInitializer.tileWeb.GetLength(1))
 						{
-							if(LevelInitializer.tileWeb[Mathf.RoundToInt(intX), Mathf.RoundToInt(intY)] == null) return; 
+							if(LevelInitializer.tileWeb[intX, intY] == null) return; 
 							if(!LevelInitializer.tileWeb[intX, intY].MovementTile  &&  
 								!LevelInitializer.tileWeb[intX, intY].RotatingTile) return;  
                             if (LevelInitializer.levelInitializer.DragRotateWithTrain == false)        
@@ -139,7 +139,7 @@ public class MouseManager : MonoBehaviour
                                 }
                             }
 
-							pressedTile = LevelInitializer.tileWeb[Mathf.RoundToInt(intX), Mathf.RoundToInt(intY)];
+							pressedTile = LevelInitializer.tileWeb[intX, intY];
 							
 							sX = intX;
 							sY = intY;							
