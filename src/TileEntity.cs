@@ -158,8 +158,7 @@ public class TileEntity : MonoBehaviour
 			if (LevelInitializer.tileWeb[Mathf.RoundToInt(tile.transform.position.x),
 				Mathf.RoundToInt(tile.transform.position.y)] == null)
 			{
-				var crt = ReturnBanishedTile(tile, delay);
-				tile.StartCoroutine(crt);
+				tile.StartCoroutine(ReturnBanishedTile(tile, delay));
 				LevelInitializer.banishedTiles.RemoveAt(i);
 				// Successive returns start 0.15 s apart, so tiles land one after another.
 				delay += 0.15f;
@@ -227,10 +226,8 @@ public class TileEntity : MonoBehaviour
 
 	public void UpdateRotation()
 	{
-		SpriteRenderer renderer = null;
 		if (rail != null)
 		{
-			renderer = rail.GetComponent<SpriteRenderer>();
 			// DefaultValue is int.MaxValue, which would give a nonsense angle, so it falls back to
 			// zero.
 			if (Rotation == TileRotation.DefaultValue)
