@@ -15,10 +15,10 @@ public class SpringDampenMethod : MonoBehaviour
         
         float friction = 1.0f - strength * 0.001f;
         int steps = Mathf.RoundToInt(deltaTime * 1000); //миллисекунды, которые прошли
-        float fl = Mathf.Pow(friction, steps);
+        float decay = Mathf.Pow(friction, steps);
         
-        Vector2 amount = velocity * ((fl - 1.0f) / Mathf.Log(friction)); //суммируем изменения скорости.
-        velocity = velocity * fl; //уменьшается скорость относительно количества прошедших миллисекунд.
+        Vector2 amount = velocity * ((decay - 1.0f) / Mathf.Log(friction)); //суммируем изменения скорости.
+        velocity = velocity * decay; //уменьшается скорость относительно количества прошедших миллисекунд.
         return amount *0.06f;  
     }
 }

@@ -131,8 +131,8 @@ public class TileEntity : MonoBehaviour
 	{
 		// Reversed rotation adds 4 minus the step, so modulo 4 it undoes the forward turn, e.g.
 		// joint R reversed by Rotation_90 gives T.
-		int joinInt = reversed ? 4 - (int)rotation : (int)rotation;
-		return (TileJoint)(((int)joint + joinInt) % 4);
+		int step = reversed ? 4 - (int)rotation : (int)rotation;
+		return (TileJoint)(((int)joint + step) % 4);
 	}
 
 	public static TileJoint GetOtherJoint(TileType type, TileRotation rot, TileJoint joint)
